@@ -1,0 +1,17 @@
+using Serilog;
+
+namespace SailPlayPlugin
+{
+    /// <summary>
+    /// Контекст ядра SailPlay
+    /// </summary>
+    public static class PluginContext
+    {
+        public static ILogger Log { get; private set; }
+
+        public static void Initialize()
+        {
+            Log = Serilog.Log.Logger;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for Sentry.Serilog: hands events on to the Sentry SDK.
+using System;
+using Serilog;
+using Serilog.Configuration;
+using Serilog.Core;
+using Serilog.Events;
+
+namespace Sentry.Serilog
+{
+    public class SentrySerilogOptions : SentryOptions
+    {
+        public LogEventLevel MinimumBreadcrumbLevel { get; set; }
+        public LogEventLevel MinimumEventLevel { get; set; }
+    }
+
+    public static class SentrySinkExtensions
+    {
+        public static LoggerConfiguration Sentry(this LoggerSinkConfiguration sinkConfiguration, Action<SentrySerilogOptions> configure)
+        {
+            var options = new SentrySerilogOptions();
+            configure(options);
+            return sinkConfiguration.Sink(new SentrySink(options, SentrySdk.Init(options)));
+        }
+    }
+
+    internal class SentrySink : ILogEventSink, IDisposable
+    {
+        private readonly SentrySerilogOptions _options;
+        private readonly IDisposable _sdk;
+
+        public SentrySink(SentrySerilogOptions options, IDisposable sdk)
+        {
+            _options = options;
+            _sdk = sdk;
+        }
+
+        public void Emit(LogEvent logEvent)
+        {
+            var message = logEvent.RenderMessage();
+            if (logEvent.Level >= _options.MinimumEventLevel)
+            {
+                SentrySdk.CaptureEvent(new SentryEvent(logEvent.Exception)
+                {
+                    Message = message,
+                    Level = (SentryLevel)Math.Max(0, (int)logEvent.Level - 1)
+                });
+            }
+            else if (logEvent.Level >= _options.MinimumBreadcrumbLevel)
+            {
+                SentrySdk.AddBreadcrumb(message, level: (BreadcrumbLevel)Math.Max(-1, (int)logEvent.Level - 2));
+            }
+        }
+
+        public void Dispose() => _sdk.Dispose();
+    }
+}
