@@ -46,10 +46,10 @@ namespace Plugin
                 .Enrich.WithProperty("SourceName", "plugin", false)
                 .Enrich.WithProperty("ReleaseVersion", ReleaseVersion, false)
                 .Enrich.WithProperty("ReleaseType", ReleaseType, false)
-                .WriteTo.Http(ElkUrl, null)
+                .WriteTo.Http(Environment.GetEnvironmentVariable("ELK_URL") ?? ElkUrl, null)
                 .WriteTo.Sentry(item =>
                 {
-                    item.Dsn = SentryDsn;
+                    item.Dsn = Environment.GetEnvironmentVariable("SENTRY_DSN") ?? SentryDsn;
                     
                     item.SendDefaultPii = true;
                     item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
