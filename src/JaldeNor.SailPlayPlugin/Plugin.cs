@@ -42,8 +42,8 @@ namespace Plugin
         private static void InitializeLogger()
         {
             Log.Logger = new LoggerConfiguration()
-                .Enrich.WithProperty("ProjectName", "iiko-sailplay", false)
-                .Enrich.WithProperty("SourceName", "plugin", false)
+                .Enrich.WithProperty("ProjectName", ProjectName, false)
+                .Enrich.WithProperty("SourceName", SourceName, false)
                 .Enrich.WithProperty("ReleaseVersion", ReleaseVersion, false)
                 .Enrich.WithProperty("ReleaseType", ReleaseType, false)
                 .WriteTo.Http(Environment.GetEnvironmentVariable("ELK_URL") ?? ElkUrl, null)
